@@ -46,11 +46,12 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Destroys every object of the scene and builds the level; a level with no builder is an
-		/// empty scene.
+		/// Destroys every object of the scene and builds the level, which starts the game anew; a
+		/// level with no builder is an empty scene.
 		/// </summary>
 		public static void Load(int level)
 		{
+			Quitting = false;
 			foreach (GameObject o in objects.ToArray())
 				Kill(o);
 			routines.Clear();
@@ -193,8 +194,10 @@ namespace UnityEngine
 
 		static void Kill(Object obj)
 		{
+			if (obj.destroyed)
+				return;
 			GameObject o = obj as GameObject;
-			if (o == null)
+			if ((object)o == null)
 			{
 				Component c = (Component)obj;
 				c.destroyed = true;
