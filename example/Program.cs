@@ -11,6 +11,7 @@ public static class Program
 	public static void RegisterLevels()
 	{
 		Host.Register(0, Title.Build);
+		Host.Register(1, Ride.Build);
 	}
 
 	static void Main()
@@ -50,14 +51,16 @@ public static class Program
 			case "tap":
 				return Found(rest.Length > 0 && Host.Tap(rest), rest);
 			case "release":
-				Host.Release();
+				if (rest.Length == 0)
+					Host.Release();
 				return rest.Length == 0;
 			case "key":
 				if (rest == "escape")
 					Host.Escape();
 				return rest == "escape";
 			case "show":
-				Show();
+				if (rest.Length == 0)
+					Show();
 				return rest.Length == 0;
 		}
 		return false;

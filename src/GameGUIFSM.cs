@@ -126,6 +126,7 @@ public class GameGUIFSM : MonoBehaviour
             else
             {
                 PlayerPrefs.SetFloat("HiScore", 1000);
+                hiScore = GetHiScore();
                 Debug.Log("New HiScore has been created and saved to safe location! " + GetHiScore());
             }
 

@@ -15,11 +15,6 @@ public class TitleTests
 		Host.Step();
 	}
 
-	static GameObject Find(string name)
-	{
-		return Host.Find(name);
-	}
-
 	static int Count(string name)
 	{
 		int n = 0;
@@ -32,11 +27,11 @@ public class TitleTests
 	[Fact]
 	public void TheTitleStartsWithPlayShownAndRerollsTheRidersStandEveryThreeToFourSeconds()
 	{
-		Assert.False(Find("QuitPanel").activeSelf);
-		Assert.True(Find("Play").GetComponent<Renderer>().enabled);
-		Assert.True(Find("Play").GetComponent<Collider>().enabled);
+		Assert.False(Host.Find("QuitPanel").activeSelf);
+		Assert.True(Host.Find("Play").GetComponent<Renderer>().enabled);
+		Assert.True(Host.Find("Play").GetComponent<Collider>().enabled);
 
-		Animator rider = Find("Rider").GetComponent<Animator>();
+		Animator rider = Host.Find("Rider").GetComponent<Animator>();
 		int stand = rider.GetInteger("Stand");
 		float changedAt = Time.time;
 		bool changed = false;
@@ -70,14 +65,14 @@ public class TitleTests
 	public void EscapeShowsTheQuitPanelNoHidesItAndYesQuits()
 	{
 		Host.Escape();
-		Assert.True(Find("QuitPanel").activeSelf);
-		Assert.False(Find("Play").GetComponent<Renderer>().enabled);
+		Assert.True(Host.Find("QuitPanel").activeSelf);
+		Assert.False(Host.Find("Play").GetComponent<Renderer>().enabled);
 		Host.Tap("Play");
 		Assert.Equal(0, Application.loadedLevel);
 
 		Host.Tap("No");
-		Assert.False(Find("QuitPanel").activeSelf);
-		Assert.True(Find("Play").GetComponent<Renderer>().enabled);
+		Assert.False(Host.Find("QuitPanel").activeSelf);
+		Assert.True(Host.Find("Play").GetComponent<Renderer>().enabled);
 
 		Host.Escape();
 		Host.Tap("Yes");
@@ -90,7 +85,7 @@ public class TitleTests
 	public void ASpawnerSendsOneCopyUpThenItsEffectThenNothing(string spawner)
 	{
 		Host.Tap(spawner);
-		GameObject copy = Find(spawner + "Shell(Clone)");
+		GameObject copy = Host.Find(spawner + "Shell(Clone)");
 		Vector3 start = copy.transform.position;
 		Host.Step();
 		Assert.True(copy.transform.position.y > start.y);
@@ -99,15 +94,15 @@ public class TitleTests
 
 		Host.Run(1.3f);
 		Assert.True(copy == null);
-		Assert.NotNull(Find(spawner + "Effect(Clone)"));
+		Assert.NotNull(Host.Find(spawner + "Effect(Clone)"));
 		Host.Run(1.1f);
-		Assert.Null(Find(spawner + "Effect(Clone)"));
+		Assert.Null(Host.Find(spawner + "Effect(Clone)"));
 	}
 
 	[Fact]
 	public void TheSunDriftsUpAndSidewaysAndGoesBackPastMaxYPos()
 	{
-		Transform sun = Find("Sun").transform;
+		Transform sun = Host.Find("Sun").transform;
 		Vector3 start = sun.position;
 		Host.Step();
 		Assert.True(sun.position.y > start.y && sun.position.x > start.x);
@@ -128,7 +123,7 @@ public class TitleTests
 	{
 		Host.Run(1);
 
-		Renderer sky = Find("Sky").GetComponent<Renderer>();
-		Assert.Equal(Time.time * Find("Sky").GetComponent<UVSCROOLING>().UVSCROOLINGSPEED, sky.material.mainTextureOffset.x, 4);
+		Renderer sky = Host.Find("Sky").GetComponent<Renderer>();
+		Assert.Equal(Time.time * Host.Find("Sky").GetComponent<UVSCROOLING>().UVSCROOLINGSPEED, sky.material.mainTextureOffset.x, 4);
 	}
 }

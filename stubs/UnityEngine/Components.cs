@@ -170,11 +170,11 @@ namespace UnityEngine
 		public RigidbodyConstraints constraints;
 
 		/// <summary>
-		/// A force acts for one 0.02 s step; an impulse changes the velocity at once.
+		/// A force acts for one frame's step; an impulse changes the velocity at once.
 		/// </summary>
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
-			velocity += mode == ForceMode.Impulse ? force : force * 0.02f;
+			velocity += mode == ForceMode.Impulse ? force : force * Host.FrameTime;
 		}
 
 		/// <summary>
