@@ -27,7 +27,7 @@ namespace UnityEngine
 		static readonly Dictionary<int, Action> levels = new Dictionary<int, Action>();
 		static readonly List<Routine> routines = new List<Routine>();
 		static readonly List<KeyValuePair<Object, double>> doomed = new List<KeyValuePair<Object, double>>();
-		static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 		static int frame;
 
 		/// <summary>
@@ -240,7 +240,7 @@ namespace UnityEngine
 		static void Send(MonoBehaviour b, string message, object argument)
 		{
 			Type type = b.GetType();
-			string key = type.FullName + "." + message;
+			(Type, string) key = (type, message);
 			MethodInfo method;
 			if (!messages.TryGetValue(key, out method))
 			{
