@@ -9,7 +9,7 @@ using UnityEngine;
 public static class Ride
 {
 	/// <summary>
-	/// More than four times trafficDensity: VehicleManager waits forever for an idle zombie.
+	/// More than four times trafficDensity, so that every batch finds idle zombies to place.
 	/// </summary>
 	const int ZombieCount = 16;
 

@@ -14,6 +14,7 @@ public class BananaPeel : MonoBehaviour
     private bool throwbanana = false;
     private bool threw = false;
     private bool target = false;
+    private int throws = 0;
     public AudioClip crackersound;
     public float crackerplaytime;
 	// Use this for initialization
@@ -42,8 +43,12 @@ public class BananaPeel : MonoBehaviour
 
     IEnumerator CallReset()
     {
-        // Even a bomb that hit something is sent back to start once the 3 seconds are up.
+        // Even a bomb that hit something is sent back to start once the 3 seconds are up, unless
+        // it was thrown again since.
+        int thisThrow = ++throws;
         yield return new WaitForSeconds(3);
+        if (thisThrow != throws)
+            yield break;
         threw = false;
         ResetBanana();
     }

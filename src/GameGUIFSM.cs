@@ -177,6 +177,7 @@ public class GameGUIFSM : MonoBehaviour
         {
             Debug.Log("loading");
             adscript.RequestFullScreen();
+            Time.timeScale = 1;
             Application.LoadLevel(0);
         }
 
@@ -263,7 +264,7 @@ public class GameGUIFSM : MonoBehaviour
 
     /// <summary>
     /// Throws the bomb in slot i (0..4) and spends one from that slot's own counter, hiding its
-    /// icon once empty.
+    /// icon once empty, and one from the shared count.
     /// </summary>
     public void PeelBomb(int i)
     {
@@ -285,6 +286,7 @@ public class GameGUIFSM : MonoBehaviour
                         {
                             ThrowBanana(0);
                             bike.Bomb0Count--;
+                            RemoveBomb(0);
                             if (bike.Bomb0Count <= 0)
                             {
                                 bombsCounter[0].SetActive(false);
@@ -300,6 +302,7 @@ public class GameGUIFSM : MonoBehaviour
                         {
                             ThrowBanana(1);
                             bike.Bomb1Count--;
+                            RemoveBomb(1);
                             if (bike.Bomb1Count <= 0)
                             {
                                 bombsCounter[1].SetActive(false);
@@ -315,6 +318,7 @@ public class GameGUIFSM : MonoBehaviour
                         {
                             ThrowBanana(2);
                             bike.Bomb2Count--;
+                            RemoveBomb(2);
                             if (bike.Bomb2Count <= 0)
                             {
                                 bombsCounter[2].SetActive(false);
@@ -330,6 +334,7 @@ public class GameGUIFSM : MonoBehaviour
                         {
                             ThrowBanana(3);
                             bike.Bomb3Count--;
+                            RemoveBomb(3);
                             if (bike.Bomb3Count <= 0)
                             {
                                 bombsCounter[3].SetActive(false);
@@ -345,6 +350,7 @@ public class GameGUIFSM : MonoBehaviour
                         {
                             ThrowBanana(4);
                             bike.Bomb4Count--;
+                            RemoveBomb(4);
                             if (bike.Bomb4Count <= 0)
                             {
                                 bombsCounter[4].SetActive(false);
@@ -703,8 +709,8 @@ public class GameGUIFSM : MonoBehaviour
     }
 
     /// <summary>
-    /// Every pickup raises the shared count and adds one to a random slot 0..4, showing that slot's
-    /// icon.
+    /// Every pickup raises the shared count, showing its counter, and adds one to a random slot
+    /// 0..4, showing that slot's icon.
     /// </summary>
     public void AddBanana()
     {
@@ -714,6 +720,7 @@ public class GameGUIFSM : MonoBehaviour
         }
 
         bike.BananasCount++;
+        bananaCounter.SetActive(true);
         int x = UnityEngine.Random.Range(0, 5);
         Debug.Log("Bomb Number" + x);
         switch (x)

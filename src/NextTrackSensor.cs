@@ -22,7 +22,7 @@ public class NextTrackSensor : MonoBehaviour
 			case TrackState.None:
 				break;
 			case TrackState.On_Track_A:
-				Vector3 endA = this.transform.TransformDirection(endPoint.position);
+				Vector3 endA = endPoint.position;
 				manager.NextTrackStartPoint = endA;
 				// Each track piece is 256 units long, so start z = 512 gives end z = 768.
 				manager.NextTrackEndPoint = new Vector3(endA.x, endA.y, endA.z + 256);
@@ -31,7 +31,7 @@ public class NextTrackSensor : MonoBehaviour
 				manager.Position_B_Before_A(endA);
 				break;
 			case TrackState.On_Track_B:
-				Vector3 endB = this.transform.TransformDirection(endPoint.position);
+				Vector3 endB = endPoint.position;
 				manager.NextTrackStartPoint = endB;
 				manager.NextTrackEndPoint = new Vector3(endB.x, endB.y, endB.z + 256);
 				manager.Position_A_Before_B(endB);

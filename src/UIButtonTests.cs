@@ -34,11 +34,12 @@ public class UIButtonTests : MonoBehaviour
         ButtonMachine();
     }
     /// <summary>
-    /// Raycasting on touch release handles taps on the banana button, in addition to OnMouseDown.
+    /// The banana button alone raycasts on touch release, for taps on a BananaButtonHit collider
+    /// other than its own (OnMouseDown handles taps on its own).
     /// </summary>
     void Update()
     {
-        if (Input.touchCount > 0)
+        if (button == UIButtonType.Banana && Input.touchCount > 0)
         {
             for (int i = 0; i < Input.touchCount; i++)
             {
@@ -54,7 +55,7 @@ public class UIButtonTests : MonoBehaviour
                         // Ray length 20 only reaches UI colliders near the camera.
                         if (Physics.Raycast(ray, out hit, 20))
                         {
-                            if (hit.collider.tag == "BananaButtonHit")
+                            if (hit.collider.tag == "BananaButtonHit" && hit.collider != collider)
                             {
                                 fsm.PeelBanana();
                             }

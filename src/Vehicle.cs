@@ -128,6 +128,8 @@ public class Vehicle : MonoBehaviour
 		StartMove = false;
 		upgoes = false;
 		UpGoesByBomb= false;
+		GetComponent<Rigidbody>().velocity = Vector3.zero;
+		GetComponent<Collider>().enabled = true;
 		ZombieNoneAnim();			
 	}
 
@@ -182,7 +184,7 @@ public class Vehicle : MonoBehaviour
 	public void Explode()
 	{
 		StartMove = false;
-		// ResetVehicle does not turn the collider back on.
+		// ResetVehicle turns the collider back on.
 		GetComponent<Collider>().enabled = false;
 		Vector3 dir = Vector3.up;
 		

@@ -103,12 +103,14 @@ public class VehicleManager : MonoBehaviour {
 	
 	/// <summary>
 	/// Retries until it finds a non-null vehicle that is not already moving. If every one is null
-	/// or moving it loops forever; an empty list throws and is logged.
+	/// or moving, or the list is empty, it throws and is logged, and randomVehicle stays as it was.
 	/// </summary>
 	public void ChooseRandomVehicleFromTheList_Recursive()
 	{
 		try
 		{
+			if (vehicles.TrueForAll(v => v == null || v.GetComponent<Vehicle>().StartMove))
+				throw new Exception("no vehicle in the list is free to place!");
 			int randNum = -1;
 			do
 			{

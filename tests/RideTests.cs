@@ -239,6 +239,15 @@ public class RideTests
 	}
 
 	[Fact]
+	public void WithTrafficDensityAtTheZombieCountEveryZombieWalksAndTheRideGoesOn()
+	{
+		traffic.trafficDensity = traffic.vehicles.Count;
+
+		Assert.True(System.Threading.Tasks.Task.Run(() => Host.Run(1.1f)).Wait(10000));
+		Assert.Equal(traffic.vehicles.Count, Walking().Count);
+	}
+
+	[Fact]
 	public void RidingIntoAPickupHidesItAndFillsABombSlotWithTheSound()
 	{
 		bike.godTests = true;
@@ -404,8 +413,10 @@ public class RideTests
 		Host.Run(1);
 		Assert.True(newBike.position.z > 125);
 
+		Host.Tap("Pause");
 		Host.Escape();
 		Assert.Equal(0, Application.loadedLevel);
+		Assert.Equal(1, Time.timeScale);
 
 		Load();
 		Crash();
@@ -437,6 +448,7 @@ public class RideTests
 		gui.ClearHighScore();
 		Assert.False(PlayerPrefs.HasKey("HiScore"));
 
+		Vector3 parked = Zombie(0).transform.position;
 		Zombie(0).Explode();
 		Assert.False(Zombie(0).collider.enabled);
 		Assert.Equal(150000, Zombie(0).rigidbody.velocity.y);
@@ -449,6 +461,10 @@ public class RideTests
 
 		Zombie(2).ForceUp();
 		Assert.Equal(100000, Zombie(2).rigidbody.velocity.y);
+
+		Host.Run(1.3f);
+		Assert.Equal(parked, Zombie(0).transform.position);
+		Assert.True(Zombie(0).collider.enabled);
 	}
 
 	[Fact]
