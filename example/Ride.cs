@@ -202,7 +202,7 @@ public static class Ride
 		pickup.AddComponent<PicupCube>();
 		GameObject gift = Scene.Make(name + "Gift", position, pickup.transform);
 		gift.AddComponent<FloatingObj>();
-		gift.AddComponent<rotaion>().speed = new Vector3(0, 3, 0);
+		gift.AddComponent<rotaion>().speed = new Vector3(0, 150, 0);
 		return pickup;
 	}
 }

@@ -11,7 +11,7 @@ public class rotaion : MonoBehaviour
 	
 	// Update is called once per frame
 	void Update () {
-		// The rotation is degrees per frame, so the spin rate follows the frame rate.
-		transform.Rotate(speed);
+		// The rotation is degrees per second, so the spin rate is the same at any frame rate.
+		transform.Rotate(speed * Time.deltaTime);
 	}
 }
