@@ -27,15 +27,15 @@ public class LightMover : MonoBehaviour {
 			break;
 		case Direction.Left:
 			CurPos = transform.position;
-			// Moves per frame rather than per second, so the speed follows the frame rate.
-			CurPos.y += 0.03f;
-			CurPos.x += 0.04f;
+			// Moves per second, so the speed is the same at any frame rate.
+			CurPos.y += 1.5f * Time.deltaTime;
+			CurPos.x += 2f * Time.deltaTime;
 			transform.position = CurPos;
 			break;
 		case Direction.Right:
 			CurPos = transform.position;
-			CurPos.y += 0.03f;
-			CurPos.x -= 0.04f;
+			CurPos.y += 1.5f * Time.deltaTime;
+			CurPos.x -= 2f * Time.deltaTime;
 			transform.position = CurPos;
 			break;
 		}
