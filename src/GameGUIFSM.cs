@@ -61,10 +61,6 @@ public class GameGUIFSM : MonoBehaviour
     private float currentScore = 0;
     private float hiScore = 0;
 
-    public GameGUIFSM()
-    {
-    }
-
     #region Properties
 
     /// <summary>
