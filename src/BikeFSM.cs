@@ -439,7 +439,7 @@ public class BikeFSM : MonoBehaviour {
 	/// </summary>
 	IEnumerator CallSurf()
 	{
-		yield return new WaitForSeconds( (float) SurfTime);
+		yield return new WaitForSeconds(SurfTime);
 		if(!surfing)
 		{
 			surfing = true;

@@ -84,8 +84,7 @@ public class UIButtonTests : MonoBehaviour
             case UIButtonType.Restart:
                 // Time is restored before reloading or the new scene would start frozen if paused.
                 Time.timeScale = 1;
-                int i = Application.loadedLevel;
-                Application.LoadLevel(i);
+                Application.LoadLevel(Application.loadedLevel);
                 break;
             case UIButtonType.Pause:
                 fsm.GamePause();

@@ -93,8 +93,7 @@ public class VehicleManager : MonoBehaviour {
 	
 	public void PlaceVehicleOnLane()
 	{
-		Vector3 vehiclePos= new Vector3();
-		vehiclePos = trackMngr.NextTrackStartPoint;
+		Vector3 vehiclePos = trackMngr.NextTrackStartPoint;
 		vehiclePos.x = laneValue;
 		vehiclePos.z = UnityEngine.Random.Range(trackMngr.NextTrackStartPoint.z, trackMngr.NextTrackEndPoint.z);
 		vehiclePos.y = 0.0f;
