@@ -104,7 +104,7 @@ public class VehicleManager : MonoBehaviour {
 	/// Retries until it finds a non-null vehicle that is not already moving. If every one is null
 	/// or moving, or the list is empty, it throws and is logged, and randomVehicle stays as it was.
 	/// </summary>
-	public void ChooseRandomVehicleFromTheList_Recursive()
+	public void ChooseRandomVehicleFromTheList()
 	{
 		try
 		{
@@ -128,18 +128,18 @@ public class VehicleManager : MonoBehaviour {
 	/// Places rows of vehicles ahead of the bike. Each row advances z by 50..69, plus 50 per
 	/// vehicle in it.
 	/// </summary>
-	public void PlaceNCarsRandomlyOnTrack(int bikeCount)
+	public void PlaceNCarsRandomlyOnTrack(int carCount)
 	{
 		try
 		{
-			if (bikeCount > vehicles.Count )
+			if (carCount > vehicles.Count )
 			{
 				Debug.LogError("requested bike count is more than list count!");
 				return;
 			}
 			Vector3 vehiclePos = playerBike.transform.position;
 			vehiclePos.z += 100;
-			for (int i = 0; i < bikeCount; i++)
+			for (int i = 0; i < carCount; i++)
 			{
 				vehiclePos.z += UnityEngine.Random.Range(50,70);
 				// Range(0,2) is recomputed each pass, giving 0 or 1 each time, so a row holds one
@@ -147,7 +147,7 @@ public class VehicleManager : MonoBehaviour {
 				for (int k = 0; k <= UnityEngine.Random.Range(0,2); k++)
 				{
 					ChooseRandonLane();
-					ChooseRandomVehicleFromTheList_Recursive();
+					ChooseRandomVehicleFromTheList();
 					vehiclePos.x = laneValue;
 					vehiclePos.z += 50;
 					vehiclePos.y = 0.0f;
@@ -158,7 +158,7 @@ public class VehicleManager : MonoBehaviour {
 
 				// Renames the last vehicle placed in the second-to-last row; that name may be
 				// looked up elsewhere.
-				if (i == bikeCount - 2)
+				if (i == carCount - 2)
 				{
 					randomVehicle.name = "_LastVehicle";
 				}
